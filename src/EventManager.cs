@@ -47,7 +47,8 @@ public class EventManager : MonoBehaviour {
     void VisualFeedbackLevelLocked()
     {
         // Only ever hides lock sprites, never re-shows them, so calling this again after an unlock
-        // is enough to refresh the view.
+        // is enough to refresh the view; the completed level is read afresh each time.
+        LevelCompleted = InAppData.Instance.GetLevelCompleted();
         for (int i = 0; i < LockedSprites.Length; ++i)
         {
             // Slots 0..LevelCompleted are unlocked, so LevelCompleted = 2 hides
@@ -71,9 +72,6 @@ public class EventManager : MonoBehaviour {
     {
         instance = this;
 
-        // Read before VisualFeedbackLevelLocked, which needs it to decide how many lock sprites to
-        // hide.
-        LevelCompleted = InAppData.Instance.GetLevelCompleted();
         VisualFeedbackLevelLocked();
         CurrentWorld = 0;
       

@@ -349,7 +349,7 @@ public class GameplayManager : MonoBehaviour {
         AudioManager.Instance.PlayButton();
         InAppData.Instance.setCurrentLevel(InAppData.Instance.getCurrentLevel() + 1);
         GameEvents.Instance.CurrentScreen = 2;
-        LoadingScreenManager.LoadScene(3);
+        LoadingScreenManager.LoadScene(GameEvents.Instance.GetBuildIndex(InAppData.Instance.getCurrentLevel()));
     }
     public void OnClickMenu()
     {
