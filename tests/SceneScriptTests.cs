@@ -83,23 +83,21 @@ public class SceneScriptTests
     }
 
     [Fact]
-    public void FpsShowsTheFramesOfEachSecondAndRestartReloads()
+    public void FpsShowsTheFramesOfEachSecond()
     {
         Play.Level(1);
         Play.Do("wait 1.1");
         Assert.Matches("^FPS: (59|60)$", Play.Find<FPSscript>().fpsText.text);
-        GameplayManager before = GameplayManager.Instance;
-        Play.Do("FPSscript.Restart", "wait 0.1");
-        Assert.Equal("1", SceneManager.GetActiveScene().name);
-        Assert.NotSame(before, GameplayManager.Instance);
     }
 
     [Fact]
-    public void RestartAfterAPauseRunsTime()
+    public void RestartReloadsTheSceneWithTimeRunningAfterAPause()
     {
         Play.Level(2);
+        GameplayManager before = GameplayManager.Instance;
         Play.Do("GameplayManager.OnClickPause", "wait 0.5", "FPSscript.Restart", "wait 0.5");
         Assert.Equal("2", SceneManager.GetActiveScene().name);
+        Assert.NotSame(before, GameplayManager.Instance);
         Assert.Equal(1, Time.timeScale);
         Assert.False(Play.Shown("PauseScreen"));
     }
