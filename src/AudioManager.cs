@@ -20,7 +20,12 @@ public class AudioManager : MonoBehaviour
 
 	void Awake ()
 	{
-		// The last AudioManager to wake becomes Instance, and the object survives scene loads.
+		// The first AudioManager to wake becomes Instance and survives scene loads; a later copy,
+		// woken when its scene loads again, is destroyed so the sounds don't play twice.
+		if (instance != null) {
+			Destroy (gameObject);
+			return;
+		}
 		instance = this;
 		DontDestroyOnLoad (transform.gameObject);
 		

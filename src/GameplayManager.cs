@@ -191,7 +191,9 @@ public class GameplayManager : MonoBehaviour {
             AudioManager.Instance.PlayButton();
             GameEvents.Instance.CurrentScreen = 2;
             // Time is restored before the fade, because the tweens and the WaitForSeconds in
-            // DisableComponent run on scaled time and would stall at time scale 0.
+            // DisableComponent run on scaled time and would stall at time scale 0. A pause's
+            // SetUnityTime still waiting is stopped, so it can't freeze time after the resume.
+            StopCoroutine("SetUnityTime");
             Time.timeScale = 1;
             GameplayFadeIn();
             TheImage = PauseFader.transform.GetComponent<Image>();

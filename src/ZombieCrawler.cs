@@ -8,7 +8,7 @@ public class ZombieCrawler : MonoBehaviour {
   }
   
   void Update() {
-    // Move takes a displacement, so this pushes down up to 9.8 units each frame.
-    controller.Move(new Vector3 (0.0f, -9.8f, 0.0f));
+    // Move takes a displacement, so the 9.8 units a second are scaled by the frame's time.
+    controller.Move(new Vector3 (0.0f, -9.8f, 0.0f) * Time.deltaTime);
   }
 }

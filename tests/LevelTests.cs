@@ -74,6 +74,9 @@ public class LevelTests
         Play.Do("GameplayManager.OnClickResume", "wait 0.4");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Play.Shown("PauseScreen") || Play.Shown("PauseFader"));
+
+        Play.Do("GameplayManager.OnClickPause", "wait 0.1", "GameplayManager.OnClickResume", "wait 0.4");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

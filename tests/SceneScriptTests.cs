@@ -121,7 +121,7 @@ public class SceneScriptTests
         Transform zombie = Of("Zombie");
         float y = zombie.position.y;
         Engine.Run(Engine.FrameTime);
-        Assert.Equal(y - 9.8f, zombie.position.y, 3);
+        Assert.Equal(y - 9.8f * Engine.FrameTime, zombie.position.y, 3);
         Play.Do("wait 4.8");
         Assert.True(Play.Shown("ZombieBody"));
         Play.Do("wait 0.2");

@@ -23,5 +23,9 @@ public class StartTests
         Assert.Equal("700", Play.Find<EventManager>().TotalCoinsText.text);
         Assert.False(Play.Object("Level4Lock").activeSelf);
         Assert.True(Play.Object("Level5Lock").activeSelf);
+
+        SceneManager.LoadScene(0);
+        Engine.Run(0.1f);
+        Assert.Single(Engine.Objects, o => o.GetComponent<AudioManager>() != null);
     }
 }

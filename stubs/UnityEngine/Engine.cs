@@ -33,6 +33,7 @@ namespace UnityEngine
         /// <summary>Starts the game afresh from scene 0.</summary>
         public static void Launch()
         {
+            foreach (var o in objects) o.destroyed = true;
             objects.Clear(); tickers.Clear(); doomed.Clear(); Social.unlocked.Clear();
             Time.time = 0; Time.timeScale = 1; quit = false; pending = -1; keyDown = KeyCode.None;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -106,6 +107,7 @@ namespace UnityEngine
         {
             for (int i = go.transform.childCount - 1; i >= 0; i--) Remove(go.transform.GetChild(i).gameObject);
             go.transform.parent = null;
+            go.destroyed = true;
             objects.Remove(go);
         }
 
@@ -122,7 +124,8 @@ namespace UnityEngine
         static void Open(int index)
         {
             pending = -1;
-            objects.RemoveAll(o => !o.transform.root.gameObject.kept);
+            foreach (var o in objects) o.destroyed = !o.transform.root.gameObject.kept;
+            objects.RemoveAll(o => o.destroyed);
             active = new Scene { name = scenes[index].Key, buildIndex = index };
             int first = objects.Count;
             building = true;

@@ -11,6 +11,22 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        internal bool destroyed;
+
+        bool Gone { get { Component c = this as Component; return destroyed || (!ReferenceEquals(c, null) && c.gameObject.destroyed); } }
+
+        /// <summary>As in Unity, a destroyed object (or a component of one) equals null.</summary>
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNone = ReferenceEquals(a, null) || a.Gone, bNone = ReferenceEquals(b, null) || b.Gone;
+            return aNone || bNone ? aNone && bNone : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+        public override bool Equals(object other) { return base.Equals(other); }
+
+        public override int GetHashCode() { return base.GetHashCode(); }
 
         public static void Destroy(GameObject obj) { Engine.Destroy(obj); }
 
