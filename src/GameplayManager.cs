@@ -64,13 +64,12 @@ public class GameplayManager : MonoBehaviour {
     }
     public void OnClickPause()
     {
-        // Screen codes used here: 2 is gameplay, 3 pause, 4 game over, 5 level complete, 0 menu.
         // Pausing is ignored unless play is running.
-        if (GameEvents.Instance.CurrentScreen == 2)
+        if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
         {
 
             AudioManager.Instance.PlayButton();
-            GameEvents.Instance.CurrentScreen = 3;
+            GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Pause;
             GameplayFadeOut();
             TheImage = PauseFader.transform.GetComponent<Image>();
             TheColor = TheImage.color;
@@ -186,10 +185,10 @@ public class GameplayManager : MonoBehaviour {
     }
     public void OnClickResume()
     {
-        if (GameEvents.Instance.CurrentScreen == 3)
+        if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Pause)
         {
             AudioManager.Instance.PlayButton();
-            GameEvents.Instance.CurrentScreen = 2;
+            GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
             // Time is restored before the fade, because the tweens and the WaitForSeconds in
             // DisableComponent run on scaled time and would stall at time scale 0. A pause's
             // SetUnityTime still waiting is stopped, so it can't freeze time after the resume.
@@ -262,9 +261,9 @@ public class GameplayManager : MonoBehaviour {
     }
     void TheGameover()
     {
-        if (GameEvents.Instance.CurrentScreen == 2)
+        if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
         {
-            GameEvents.Instance.CurrentScreen = 4;
+            GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.LevelFailure;
             GameplayFadeOut();
             // The game-over panel copies the live labels' text as it reads at this moment.
             GameoverDistance.text = DistanceText.text;
@@ -290,9 +289,9 @@ public class GameplayManager : MonoBehaviour {
 
     public void LevelCompleted()
     {
-        if (GameEvents.Instance.CurrentScreen == 2)
+        if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
         {
-            GameEvents.Instance.CurrentScreen = 5;
+            GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.LevelCompletion;
             // The completed-level record only moves forward; replaying an earlier level never
             // lowers it.
             if (InAppData.Instance.GetLevelCompleted() < InAppData.Instance.getCurrentLevel())
@@ -342,7 +341,7 @@ public class GameplayManager : MonoBehaviour {
     {
         Time.timeScale = 1;
         AudioManager.Instance.PlayButton();
-        GameEvents.Instance.CurrentScreen = 2;
+        GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
     public void OnClickNextLevel()
@@ -350,14 +349,14 @@ public class GameplayManager : MonoBehaviour {
         Time.timeScale = 1;
         AudioManager.Instance.PlayButton();
         InAppData.Instance.setCurrentLevel(InAppData.Instance.getCurrentLevel() + 1);
-        GameEvents.Instance.CurrentScreen = 2;
+        GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
         LoadingScreenManager.LoadScene(GameEvents.Instance.GetBuildIndex(InAppData.Instance.getCurrentLevel()));
     }
     public void OnClickMenu()
     {
         Time.timeScale = 1;
         AudioManager.Instance.PlayButton();
-        GameEvents.Instance.CurrentScreen = 0;
+        GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Menu;
         SceneManager.LoadScene("Main");
     }
 
