@@ -220,7 +220,7 @@ public class GameplayManager : MonoBehaviour {
                 TheColor.a = 0f;
                 TheImage.DOColor(TheColor, 0.3f);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 TheText = g.transform.GetComponent<Text>();
                 TheColor = TheText.color;
@@ -241,7 +241,7 @@ public class GameplayManager : MonoBehaviour {
                 TheColor.a = 1f;
                 TheImage.DOColor(TheColor, 0.3f);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 TheText = g.transform.GetComponent<Text>();
                 TheColor = TheText.color;
