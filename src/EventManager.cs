@@ -137,12 +137,12 @@ public class EventManager : MonoBehaviour {
             WorldLevels[CurrentWorld].DOLocalMoveX(-950, 0.3f);
 
             WorldLevels[CurrentWorld + 1].localPosition = new Vector3(950, 0, 0);
-            WorldLevels[CurrentWorld + 1].transform.gameObject.SetActive(true);
+            WorldLevels[CurrentWorld + 1].gameObject.SetActive(true);
             WorldLevels[CurrentWorld + 1].DOLocalMoveX(0, 0.3f);
 
             // Deactivates the outgoing page once its 0.3 s slide has finished; deactivating at
             // once would cut the animation short.
-            StartCoroutine("DisableComponent", WorldLevels[CurrentWorld].transform.gameObject);
+            StartCoroutine("DisableComponent", WorldLevels[CurrentWorld].gameObject);
 
             // Advances CurrentWorld by one; each case is the same as CurrentWorld + 1.
             switch (CurrentWorld)
@@ -177,10 +177,10 @@ public class EventManager : MonoBehaviour {
             WorldLevels[CurrentWorld].DOLocalMoveX(950, 0.3f);
 
             WorldLevels[CurrentWorld - 1].localPosition = new Vector3(-950, 0, 0);
-            WorldLevels[CurrentWorld - 1].transform.gameObject.SetActive(true);
+            WorldLevels[CurrentWorld - 1].gameObject.SetActive(true);
             WorldLevels[CurrentWorld - 1].DOLocalMoveX(0, 0.3f);
 
-            StartCoroutine("DisableComponent", WorldLevels[CurrentWorld].transform.gameObject);
+            StartCoroutine("DisableComponent", WorldLevels[CurrentWorld].gameObject);
 
             switch (CurrentWorld)
             {

@@ -7,6 +7,6 @@ public class ZombieDestroyer : MonoBehaviour {
   
   void DestroyMe() {
     // Destroys the topmost parent, removing the whole hierarchy, not just this object.
-    Destroy(transform.root.transform.gameObject);
+    Destroy(transform.root.gameObject);
   }
 }
